@@ -229,7 +229,7 @@ public class MenuTests : Play
 		Run("wait 0.5");
 		Transform camera = GameObject.Find("Camera").transform, mount = GameObject.Find("camParentMainMenu").transform;
 		Assert.Same(mount, camera.parent);
-		Assert.True((camera.position - mount.position).magnitude > 10);
+		Assert.True((camera.position - new Vector3(0, 70, -70)).magnitude < 0.01f);
 		Continue("wait 1");
 		Assert.Equal(27, mount.eulerAngles.x, 2);
 		Continue("wait 4");
