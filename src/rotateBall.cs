@@ -29,11 +29,9 @@ public class rotateBall : MonoBehaviour
 		// A random start orientation keeps balls from all showing the same face.
 		Vector3 euler = new Vector3(UnityEngine.Random.Range(0f, 360f), UnityEngine.Random.Range(0f, 360f), UnityEngine.Random.Range(0f, 360f));
 		Quaternion rotation = innerMeshTransform.rotation;
-		Vector3 eulerAngles;
-		rotation.eulerAngles = eulerAngles = euler;
-		Quaternion rotation0;
+		rotation.eulerAngles = euler;
 		// Quaternion is a struct, so the changed copy must be assigned back.
-		innerMeshTransform.rotation = rotation0 = rotation;
+		innerMeshTransform.rotation = rotation;
 	}
 	public virtual void FixedUpdate()
 	{
@@ -71,19 +69,13 @@ public class rotateBall : MonoBehaviour
 			float shadowOffsetVelFactor = 45;
 			// The shadow shifts with table position, with x divided by 45 and z by 90. For
 			// example, x = 9 gives a local x of 0.2.
-			float x = thisTransform.position.x / shadowOffsetVelFactor;
 			Vector3 localPosition = shadowObjTransform.localPosition;
-			float x0;
-			localPosition.x = x0 = x;
-			Vector3 localPosition0;
-			shadowObjTransform.localPosition = localPosition0 = localPosition;
+			localPosition.x = thisTransform.position.x / shadowOffsetVelFactor;
+			shadowObjTransform.localPosition = localPosition;
 			shadowOffsetVelFactor = 90;
-			float z = thisTransform.position.z / shadowOffsetVelFactor;
-			Vector3 localPosition1 = shadowObjTransform.localPosition;
-			float z0;
-			localPosition1.z = z0 = z;
-			Vector3 localPosition2;
-			shadowObjTransform.localPosition = localPosition2 = localPosition1;
+			localPosition = shadowObjTransform.localPosition;
+			localPosition.z = thisTransform.position.z / shadowOffsetVelFactor;
+			shadowObjTransform.localPosition = localPosition;
 		}
 		specObjTransform.up = ballScript.specLookAtPos - thisTransform.position;
 	}
