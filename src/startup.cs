@@ -65,7 +65,7 @@ public class startup : MonoBehaviour
 		}
 		perspective = Camera.main.projectionMatrix;
 		// For 1080×640 this is 1.6875, so the ortho view spans ±35.44 across and ±21 high.
-		orthoAspect = ((float)(Screen.width) + 0) / ((float)(Screen.height) + 0);
+		orthoAspect = (float)Screen.width / Screen.height;
 		ortho = Matrix4x4.Ortho(-orthoSize * orthoAspect, orthoSize * orthoAspect, -orthoSize, orthoSize, near, far);
 		Application.LoadLevel("mainMenu");
 	}
