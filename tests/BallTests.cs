@@ -7,7 +7,7 @@ public class BallTests : Play
 	static Rigidbody Body(string ball) => GameObject.Find(ball).GetComponent<Rigidbody>();
 
 	[Fact]
-	public void J16_ABallSlowsStopsSpinsAndCarriesItsShadowAndHighlight()
+	public void ABallSlowsStopsSpinsAndCarriesItsShadowAndHighlight()
 	{
 		ToLevel1();
 		Transform ball = GameObject.Find("1").transform, mesh = GameObject.Find("1/ball1").transform;
@@ -26,7 +26,7 @@ public class BallTests : Play
 	}
 
 	[Fact]
-	public void J16_FrictionStoppingAndWhatIsLeftAlone()
+	public void FrictionStoppingAndWhatIsLeftAlone()
 	{
 		ToLevel1();
 		Body("4").isKinematic = true;
@@ -48,7 +48,7 @@ public class BallTests : Play
 	}
 
 	[Fact]
-	public void J17_ContactsSoundAndCountCushionHits()
+	public void ContactsSoundAndCountCushionHits()
 	{
 		ToLevel1();
 		Assert.Matches(@"^sound sounds/ballHit[01] 0\.2\s*$", Continue("push 2 7 0", "hit 1 2"));
@@ -57,7 +57,7 @@ public class BallTests : Play
 	}
 
 	[Fact]
-	public void J17_BallHitSoundsFromTheFasterBallWithin84Degrees()
+	public void BallHitSoundsFromTheFasterBallWithin84Degrees()
 	{
 		ToLevel1();
 		// Ball 2's contact normal is 30° off the x axis, away from ball 1.
@@ -67,7 +67,7 @@ public class BallTests : Play
 	}
 
 	[Fact]
-	public void J17_RailHitsCountOnceEachAndSoundOneAtATimeWithin80Degrees()
+	public void RailHitsCountOnceEachAndSoundOneAtATimeWithin80Degrees()
 	{
 		ToLevel1();
 		Assert.Equal("", Continue("push 1 -1 10", "hit 1 cushionRight"));
@@ -80,7 +80,7 @@ public class BallTests : Play
 	}
 
 	[Fact]
-	public void J17_SoundFxOffSilencesContactsButStillCounts()
+	public void SoundFxOffSilencesContactsButStillCounts()
 	{
 		PlayerPrefs.SetInt("soundEnabled", 0);
 		ToLevel1();

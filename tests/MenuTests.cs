@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : Play
 {
 	[Fact]
-	public void J1_LaunchRunsStartupThenLoadsTheMainMenu()
+	public void LaunchRunsStartupThenLoadsTheMainMenu()
 	{
 		Assert.Contains("texture 0 0 1080 640 blackFill", Run("wait 0.02", "screen"));
 		Assert.Equal((1080, 640, 2, "2x/"), (mainMenu.SCREEN_WIDTH, mainMenu.SCREEN_HEIGHT, mainMenu.mul, mainMenu.resourcePrefix));
@@ -25,7 +25,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J2_MainMenuButtonsOpenTheirScreensWithAClick()
+	public void MainMenuButtonsOpenTheirScreensWithAClick()
 	{
 		foreach ((string button, GAME_MODE mode) in new[] { (EightBall, GAME_MODE.EIGHT_BALL), (NineBall, GAME_MODE.NINE_BALL), (UkEightBall, GAME_MODE.UK_EIGHT_BALL) })
 		{
@@ -44,7 +44,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J3_PlayerCountOpensGameOptions()
+	public void PlayerCountOpensGameOptions()
 	{
 		string single = Run("wait 3", EightBall, "wait 0.1", SinglePlayer, "wait 0.1", "screen");
 		Assert.Equal(MODE_TYPE.SINGLE_PLAYER, mainMenu.modeType);
@@ -59,7 +59,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J4_GameOptionsTakeNamesRacksAndSkill()
+	public void GameOptionsTakeNamesRacksAndSkill()
 	{
 		string options = Run("wait 3", EightBall, "wait 0.1", SinglePlayer, "wait 0.1", NameOne, "type Christopher", "wait 0.1", "done", "wait 0.1", RacksThree, "wait 0.1", SkillHard, "wait 0.1", "screen");
 		Assert.Equal("Christop", mainMenu.playerNames[0]);
@@ -74,7 +74,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J5_AvatarChoiceRenamesOnlyAnAvatarsName()
+	public void AvatarChoiceRenamesOnlyAnAvatarsName()
 	{
 		string avatars = Run("wait 3", EightBall, "wait 0.1", TwoPlayer, "wait 0.1", AvatarOne, "wait 0.1", "screen", Avatar(8), "wait 0.1");
 		Assert.Contains("\"Choose Avatar [ Will ]\"", avatars);
@@ -88,7 +88,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J6_IndividualControlsCycleAndAreSaved()
+	public void IndividualControlsCycleAndAreSaved()
 	{
 		string controls = Run("wait 3", EightBall, "wait 0.1", TwoPlayer, "wait 0.1", IndividualControls, "wait 0.1", ControlOne, "wait 0.1",
 			ControlTwo, "wait 0.1", ControlTwo, "wait 0.1", ControlTwo, "wait 0.1", HandTwo, "wait 0.1", "screen");
@@ -100,7 +100,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J7_StartGameSavesThePlayersAndLoadsLevel1()
+	public void StartGameSavesThePlayersAndLoadsLevel1()
 	{
 		ballScript.racksPlayed = 2;
 		ballScript.playersRackWonArray = new[] { 1, 1 };
@@ -116,7 +116,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J8_SettingsChangeAndSaveEachOption()
+	public void SettingsChangeAndSaveEachOption()
 	{
 		PlayerPrefs.SetInt("musicVol", 0);
 		Assert.Contains("sound music 0.25", Run("wait 3", SettingsButton, "wait 0.1", Music, "wait 0.1"));
@@ -137,7 +137,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J9_ResetGameAsksThenDeletesEverything()
+	public void ResetGameAsksThenDeletesEverything()
 	{
 		PlayerPrefs.SetInt("musicVol", 2);
 		PlayerPrefs.SetInt("totalGamesPlayed", 9);
@@ -151,7 +151,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J10_StatsShowTheSavedTotals()
+	public void StatsShowTheSavedTotals()
 	{
 		foreach ((string key, int value) in new[] { ("totalTimePlayed", 3725), ("totalGamesPlayed", 4), ("totalGamesWonSinglePlayer", 3), ("totalBallsPocketed", 20) })
 			PlayerPrefs.SetInt(key, value);
@@ -161,7 +161,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J11_AboutShowsCreditsAndOpensLinks()
+	public void AboutShowsCreditsAndOpensLinks()
 	{
 		string about = Run("wait 3", AboutButton, "wait 0.1", "screen", Website, RateGame, Facebook, Twitter);
 		Assert.Contains("\"v1.0.0\\nCopyright © WeltaRia\\n\\nDeveloped by WeltaRia\\n", about);
@@ -170,7 +170,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J12_RatePromptUntilRated()
+	public void RatePromptUntilRated()
 	{
 		// Seed 1: the menu's third draw is the 1 in 23.
 		Assert.Contains("Please rate it", RunWithSeed(1, "wait 3", "screen"));
@@ -183,7 +183,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J13_BackAndEscapeGoToTheParentScreen()
+	public void BackAndEscapeGoToTheParentScreen()
 	{
 		const string menu = "2x/mainMenu/btnsModes", modeTypes = "btnsModeType", options = "\"Game Options\"";
 		Run("wait 3", EightBall, "wait 0.1", TwoPlayer, "wait 0.1", IndividualControls, "wait 0.1");
@@ -208,7 +208,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J14_SettingsComeBackOnTheNextLaunch()
+	public void SettingsComeBackOnTheNextLaunch()
 	{
 		PlayerPrefs.SetInt("totalBallsPocketed", 12);
 		Run("wait 3", SettingsButton, "wait 0.1", SettingsControl, "wait 0.1", SettingsHand, "wait 0.1", Table, "wait 0.1", Music, "wait 0.1", Room, "wait 0.1",
@@ -224,7 +224,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J15_MenuCameraGlidesOntoItsSwayingMount()
+	public void MenuCameraGlidesOntoItsSwayingMount()
 	{
 		Run("wait 0.5");
 		Transform camera = GameObject.Find("Camera").transform, mount = GameObject.Find("camParentMainMenu").transform;
