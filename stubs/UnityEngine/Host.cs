@@ -148,8 +148,6 @@ namespace UnityEngine
 			script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, arguments);
 
 		internal static string Number(float value) => value.ToString("0.###", CultureInfo.InvariantCulture);
-
-		internal static void Print(string what, string name, float value) => Console.WriteLine(what + " " + name + " " + Number(value));
 	}
 
 	public static class Time

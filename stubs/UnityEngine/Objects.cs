@@ -217,7 +217,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			playing = true;
-			Host.Print("sound", clip ? clip.name : gameObject.name, volume);
+			Sound(clip ? clip.name : gameObject.name, volume);
 		}
 
 		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
@@ -225,8 +225,10 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			oneShotEnd = Math.Max(oneShotEnd, Time.time + clip.length);
-			Host.Print("sound", clip.name, volume * volumeScale);
+			Sound(clip.name, volume * volumeScale);
 		}
+
+		static void Sound(string name, float volume) => Console.WriteLine("sound " + name + " " + Host.Number(volume));
 	}
 
 	public class AudioClip : Object
